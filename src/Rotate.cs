@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class Rotate : MonoBehaviour
+{
+    public float Speed = 1;
+    public bool RotateX = false;
+    public bool RotateY = true;
+    public bool RotateZ = false;
+
+    /// <summary>
+    /// Speed is degrees per second; each enabled axis is applied separately in X, Y, Z order.
+    /// </summary>
+    private void Update()
+    {
+        if (RotateX)
+            transform.eulerAngles += Vector3.right * Speed * Time.deltaTime;
+        if (RotateY)
+            transform.eulerAngles += Vector3.up * Speed * Time.deltaTime;
+        if (RotateZ)
+            transform.eulerAngles += Vector3.forward * Speed * Time.deltaTime;
+    }
+}
