@@ -221,8 +221,8 @@ public class Player : MonoBehaviour
         PlayerBody.transform.eulerAngles = new Vector3(0, target.eulerAngles.y, 0);
         Camera.transform.eulerAngles = new Vector3(target.eulerAngles.x, 0, 0);
         // Keeps the mouse pitch in step with the new camera angle so the next frame does not snap
-        // back.
-        CameraxRotation = target.eulerAngles.x;
+        // back; an upward pitch reads above 270, so it is taken as negative before the clamp.
+        CameraxRotation = target.eulerAngles.x > 180 ? target.eulerAngles.x - 360 : target.eulerAngles.x;
         Controller.enabled = true;
         Debug.Log("Set player position.");
     }

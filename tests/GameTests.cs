@@ -218,8 +218,10 @@ public class GameTests : IDisposable
         Assert.False(Player.Instance.FreezeInputs || Track(1).isPlaying || Application.quitRequested);
         Assert.Contains("Collision interaction undefined.", log);
 
+        GameManager.Instance.WaterTeleport.eulerAngles = new Vector3(-30, 270, 0);
         Play("touch WaterTeleport", "frames 30");
         At(-50, 0);
+        Assert.Equal(330, Player.Instance.Camera.localRotation.eulerAngles.x, 2);
 
         Play("frames 50", "touch ExitGame", "frames 10");
         Assert.False(Application.quitRequested);
