@@ -9,11 +9,12 @@ public class Rotate : MonoBehaviour
 
     /// <summary>
     /// Speed is degrees per second; each enabled axis is applied separately in X, Y, Z order.
+    /// X turns about the object's own axis, since Euler X read back folds at 90 degrees.
     /// </summary>
     private void Update()
     {
         if (RotateX)
-            transform.eulerAngles += Vector3.right * Speed * Time.deltaTime;
+            transform.Rotate(Vector3.right * Speed * Time.deltaTime);
         if (RotateY)
             transform.eulerAngles += Vector3.up * Speed * Time.deltaTime;
         if (RotateZ)

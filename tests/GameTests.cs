@@ -261,6 +261,12 @@ public class GameTests : IDisposable
         Play("frames 9");
         Assert.Equal(turned + 18, windmill.eulerAngles.y, 2);
         Assert.Equal(scrolled + 0.1f, water.mainTextureOffset.x, 4);
+        Rotate windmillTurn = windmill.GetComponent<Rotate>();
+        windmillTurn.RotateX = true;
+        windmillTurn.RotateY = false;
+        Vector3 facing = windmill.forward;
+        Play("frames 90");
+        Assert.Equal(-facing.z, windmill.forward.z, 2);
 
         Transform follower = Get<Transform>("Follower"), watcher = Get<Transform>("Watcher");
         Assert.Equal(Body.position.x, follower.position.x, 4);
