@@ -76,32 +76,32 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void OnTowerEnterLate(byte index)
     {
-        // Used as the camera far clip plane, not a field of view; 2000 is the value outdoors too.
-        float FOVvalue = 2000;
+        // 2000 is the far clip plane outdoors too.
+        float FarClipPlane = 2000;
         switch (index)
         {
             case 0:
-                FOVvalue = 2000;
+                FarClipPlane = 2000;
                 PlaySound("tower1music");
                 Player.Instance.SetBackgroundColour(new Color32(77, 84, 190, 255));
                 break;
             case 1:
-                FOVvalue = 50;
+                FarClipPlane = 50;
                 PlaySound("tower2music");
                 Player.Instance.SetBackgroundColour(new Color32(0, 255, 255, 255));
                 break;
             case 2:
-                FOVvalue = 90;
+                FarClipPlane = 90;
                 PlaySound("tower3music");
                 Player.Instance.SetBackgroundColour(new Color32(0, 0, 0, 255));
                 break;
             case 3:
-                FOVvalue = 50;
+                FarClipPlane = 50;
                 PlaySound("tower4music");
                 Player.Instance.SetBackgroundColour(new Color32(127, 127, 127, 255));
                 break;
         }
-        Player.Instance.Camera.gameObject.GetComponent<Camera>().farClipPlane = FOVvalue;
+        Player.Instance.Camera.gameObject.GetComponent<Camera>().farClipPlane = FarClipPlane;
 
     }
 
